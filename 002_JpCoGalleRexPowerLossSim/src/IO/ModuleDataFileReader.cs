@@ -263,9 +263,9 @@ namespace Jp.Co.GalleRex.PowerLossSim.IO
                 {
                     return false;
                 }
-                // A Segment that parses but equals None is treated as missing, because a module
+                // A Segment that parses but equals NotSet is treated as missing, because a module
                 // must have a concrete segment.
-                if (intValue == (int)ModuleSegment.None)
+                if (intValue == (int)ModuleSegment.NotSet)
                 {
                     return false;
                 }

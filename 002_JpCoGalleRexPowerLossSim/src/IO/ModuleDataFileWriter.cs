@@ -4,7 +4,6 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using Jp.Co.GalleRex.PowerLossSim.Models;
-using Jp.Co.GalleRex.PowerLossSim.Properties;
 using Jp.Co.GalleRex.PowerLossSim.Utility;
 
 namespace Jp.Co.GalleRex.PowerLossSim.IO

@@ -118,9 +118,9 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
             {
                 throw new InvalidOperationException("Circuit プロパティの値が null です。");
             }
-            // Unknown type leaves every calculation delegate null in UpdateCalculationMethods, so
+            // NotSet type leaves every calculation delegate null in UpdateCalculationMethods, so
             // it is rejected here instead of failing later with a null delegate call.
-            if (Circuit.Type == CircuitType.Unknown)
+            if (Circuit.Type == CircuitType.NotSet)
             {
                 throw new InvalidOperationException("Circuit.Type プロパティの値が null です。");
             }

@@ -2,7 +2,6 @@
 
 using System;
 using System.ComponentModel;
-using Jp.Co.GalleRex.PowerLossSim.Foundation;
 
 #endregion
 

@@ -1,5 +1,4 @@
 using System;
-using Jp.Co.GalleRex.PowerLossSim.Properties;
 using Jp.Co.GalleRex.PowerLossSim.Utility;
 
 namespace Jp.Co.GalleRex.PowerLossSim.Models
