@@ -467,7 +467,14 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     if (Di4Io > 0)
                     {
                         decDi4Vf = modEnt[3].GetVfFromIcVf((decimal)(Di4Io));
-                        dbDi4Pvf = (1 - duty_p) * Di4Io * dtTimePerDiv * (double)(decDi4Vf) / 1000;
+                        if (centerRad < 180)
+                        {
+                            dbDi4Pvf = (1 - duty_p) * Di4Io * dtTimePerDiv * (double)(decDi4Vf) / 1000;
+                        }
+                        else
+                        {
+                            dbDi4Pvf = (1 - duty_n) * Di4Io * dtTimePerDiv * (double)(decDi4Vf) / 1000;
+                        }
                         decDi4Err = modEnt[3].GetErrFromIcErr((decimal)(Di4Io));
                         // D4 recovery energy is counted only in the first half-cycle.
                         if (centerRad < 180)

@@ -278,9 +278,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.IO
                     {
                         return false;
                     }
-                    // Unlike the other names, the lower module name is stored untrimmed, so it
-                    // must match the trimmed name of the partner exactly.
-                    module.LowerName = text;
+                    module.LowerName = text.Trim();
                 }
 
                 #endregion

@@ -24,8 +24,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.IO
         {
             if (filePath == null)
             {
-                // The reported parameter name differs from the actual parameter, filePath.
-                throw new ArgumentNullException("sourceFilePath");
+                throw new ArgumentNullException("filePath");
             }
 
             if (moduleData == null)

@@ -383,9 +383,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
 
             if (transistor.Module == null)
             {
-                // Here an unplaced transistor returns decimal.MaxValue as its lower bound, unlike
-                // the Rg getters which return decimal.MinValue.
-                return decimal.MaxValue;
+                return decimal.MinValue;
             }
 
             return transistor.Module.BaseInfo.TfMinValue;
@@ -433,9 +431,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
 
             if (diode.Module == null)
             {
-                // As for transistor Tf, a diode without a module reports decimal.MaxValue as its
-                // lower bound.
-                return decimal.MaxValue;
+                return decimal.MinValue;
             }
 
             return diode.Module.BaseInfo.TfMinValue;

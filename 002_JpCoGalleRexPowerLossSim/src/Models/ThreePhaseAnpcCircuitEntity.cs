@@ -420,10 +420,10 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
 
         private void SetOneInOneToModule3(ModuleEntity module)
         {
-            // All three accepted segments currently give the same layout: slot 4 refers to slot 3
-            // and both are in group 3.
+            // Slot 4 refers to slot 3. With 1-in-1 the two elements stay in separate groups, 3
+            // and 4.
             Module3 = module; BaseRefElementNumbers[3] = null; Transistor3GroupNumber = 3; Diode3GroupNumber = 3;
-            Module4 = module; BaseRefElementNumbers[4] = 3; Transistor4GroupNumber = 3; Diode4GroupNumber = 3;
+            Module4 = module; BaseRefElementNumbers[4] = 3; Transistor4GroupNumber = 4; Diode4GroupNumber = 4;
         }
 
         private void SetTwoInOneCCommonToModule3(ModuleEntity module)
