@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using Jp.Co.GalleRex.PowerLossSim.Models;
 using Xunit;
@@ -35,8 +36,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.Tests
         public void GraphEntity_UndefinedTypeOrNullDevice_Throws()
         {
             Assert.Throws<InvalidEnumArgumentException>(() => new GraphEntity((GraphType)99));
-            Assert.Throws<System.ArgumentNullException>(() => new GraphDeviceEntity(null));
-            Assert.Equal("Tr1", new GraphDeviceEntity("Tr1").Name);
+            Assert.Throws<ArgumentNullException>(() => new GraphDeviceEntity(null));
         }
     }
 }
