@@ -687,30 +687,29 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                 // Tr
                 modSimResult[0].dtTrMaxTemp = (modSimResult[0].dtTrMaxTemp + modSimResult[3].dtTrMaxTemp) / 2;
                 // Tr1 and Tr4, and Tr2 and Tr3, are averaged in pairs, and so are Di5 and Di6
-                // below. The lines run in order, so each second line of a pair reads the
-                // already-averaged first value. Example: Tr1 max 100 and Tr4 max 80 give Tr1 = 90,
-                // then Tr4 = (90 + 80) / 2 = 85.
+                // below. The second line of a pair copies the pair's mean from the first. Example:
+                // Tr1 max 100 and Tr4 max 80 give 90 for both.
                 modSimResult[1].dtTrMaxTemp = (modSimResult[1].dtTrMaxTemp + modSimResult[2].dtTrMaxTemp) / 2;
-                modSimResult[2].dtTrMaxTemp = (modSimResult[1].dtTrMaxTemp + modSimResult[2].dtTrMaxTemp) / 2;
-                modSimResult[3].dtTrMaxTemp = (modSimResult[0].dtTrMaxTemp + modSimResult[3].dtTrMaxTemp) / 2;
+                modSimResult[2].dtTrMaxTemp = modSimResult[1].dtTrMaxTemp;
+                modSimResult[3].dtTrMaxTemp = modSimResult[0].dtTrMaxTemp;
                 modSimResult[0].dtDiMaxTemp = (modSimResult[0].dtDiMaxTemp + modSimResult[3].dtDiMaxTemp) / 2;
                 modSimResult[1].dtDiMaxTemp = (modSimResult[1].dtDiMaxTemp + modSimResult[2].dtDiMaxTemp) / 2;
-                modSimResult[2].dtDiMaxTemp = (modSimResult[1].dtDiMaxTemp + modSimResult[2].dtDiMaxTemp) / 2;
-                modSimResult[3].dtDiMaxTemp = (modSimResult[0].dtDiMaxTemp + modSimResult[3].dtDiMaxTemp) / 2;
+                modSimResult[2].dtDiMaxTemp = modSimResult[1].dtDiMaxTemp;
+                modSimResult[3].dtDiMaxTemp = modSimResult[0].dtDiMaxTemp;
                 modSimResult[4].dtDiMaxTemp = (modSimResult[4].dtDiMaxTemp + modSimResult[5].dtDiMaxTemp) / 2;
-                modSimResult[5].dtDiMaxTemp = (modSimResult[4].dtDiMaxTemp + modSimResult[5].dtDiMaxTemp) / 2;
+                modSimResult[5].dtDiMaxTemp = modSimResult[4].dtDiMaxTemp;
 
                 // Tr
                 modSimResult[0].dtTrMinTemp = (modSimResult[0].dtTrMinTemp + modSimResult[3].dtTrMinTemp) / 2;
                 modSimResult[1].dtTrMinTemp = (modSimResult[1].dtTrMinTemp + modSimResult[2].dtTrMinTemp) / 2;
-                modSimResult[2].dtTrMinTemp = (modSimResult[1].dtTrMinTemp + modSimResult[2].dtTrMinTemp) / 2;
-                modSimResult[3].dtTrMinTemp = (modSimResult[0].dtTrMinTemp + modSimResult[3].dtTrMinTemp) / 2;
+                modSimResult[2].dtTrMinTemp = modSimResult[1].dtTrMinTemp;
+                modSimResult[3].dtTrMinTemp = modSimResult[0].dtTrMinTemp;
                 modSimResult[0].dtDiMinTemp = (modSimResult[0].dtDiMinTemp + modSimResult[3].dtDiMinTemp) / 2;
                 modSimResult[1].dtDiMinTemp = (modSimResult[1].dtDiMinTemp + modSimResult[2].dtDiMinTemp) / 2;
-                modSimResult[2].dtDiMinTemp = (modSimResult[1].dtDiMinTemp + modSimResult[2].dtDiMinTemp) / 2;
-                modSimResult[3].dtDiMinTemp = (modSimResult[0].dtDiMinTemp + modSimResult[3].dtDiMinTemp) / 2;
+                modSimResult[2].dtDiMinTemp = modSimResult[1].dtDiMinTemp;
+                modSimResult[3].dtDiMinTemp = modSimResult[0].dtDiMinTemp;
                 modSimResult[4].dtDiMinTemp = (modSimResult[4].dtDiMinTemp + modSimResult[5].dtDiMinTemp) / 2;
-                modSimResult[5].dtDiMinTemp = (modSimResult[4].dtDiMinTemp + modSimResult[5].dtDiMinTemp) / 2;
+                modSimResult[5].dtDiMinTemp = modSimResult[4].dtDiMinTemp;
 
                 // ケース温度の設定
                 modSimResult[0].dtTrTcmax = modSimResult[0].dtTjIGBT_rg - modSimResult[0].dtdTjIGBT_rg;
@@ -1538,8 +1537,8 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     decimal decTr2RgErrFcoRatio = modEnt[1].GetErrFromRgErr(decimal.Parse(dtInputGateRegisterTr2On.ToString())) / modEnt[1].GetErrFromRgErr(modEnt[1].BaseInfo.RgOnValue);
                     decimal decTr3RgErrFcoRatio = modEnt[2].GetErrFromRgErr(decimal.Parse(dtInputGateRegisterTr3On.ToString())) / modEnt[2].GetErrFromRgErr(modEnt[2].BaseInfo.RgOnValue);
                     decimal decTr4RgErrFcoRatio = modEnt[3].GetErrFromRgErr(decimal.Parse(dtInputGateRegisterTr4On.ToString())) / modEnt[3].GetErrFromRgErr(modEnt[3].BaseInfo.RgOnValue);
-                    // Di5 scales with the Tr1 turn-on resistance here and Di6 with Tr4's. The
-                    // calcPoserLoss calls below pass Tr4's value for both.
+                    // Di5 scales with the Tr1 turn-on resistance here and Di6 with Tr4's, as in the
+                    // calcPoserLoss calls below.
                     decimal decDi5RgErrFcoRatio = modEnt[4].GetErrFromRgErr(decimal.Parse(dtInputGateRegisterTr1On.ToString())) / modEnt[4].GetErrFromRgErr(modEnt[4].BaseInfo.RgOnValue);
                     decimal decDi6RgErrFcoRatio = modEnt[5].GetErrFromRgErr(decimal.Parse(dtInputGateRegisterTr4On.ToString())) / modEnt[5].GetErrFromRgErr(modEnt[5].BaseInfo.RgOnValue);
 
@@ -1581,7 +1580,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     // Clamp diodes have no transistor, so the IGBT terms and the on/off
                     // resistances are 0. Only their recovery term carries a gate-resistance
                     // factor.
-                    calcPoserLoss(modSimResult[4], modEnt[4], 0, 0, 0, dtCalDi5Pvf, dtCalDi5ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, 0, 0, dtInputGateRegisterTr4On);
+                    calcPoserLoss(modSimResult[4], modEnt[4], 0, 0, 0, dtCalDi5Pvf, dtCalDi5ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, 0, 0, dtInputGateRegisterTr1On);
                     calcPoserLoss(modSimResult[5], modEnt[5], 0, 0, 0, dtCalDi6Pvf, dtCalDi6ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, 0, 0, dtInputGateRegisterTr4On);
 
                     // 共通リストの設定

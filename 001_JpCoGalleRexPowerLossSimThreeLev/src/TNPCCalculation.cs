@@ -630,7 +630,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     // D5 and D6 themselves are given no current or Vf in this loop, so their
                     // division values stay 0.
                     calcPoserLoss(modSimResult[4], modEnt[4], 0.0, 0.0, 0.0, dbDi5Pvf, dtDi5ErrFcoRatio,
-                                  dtInputFo, dtInputV, dtInputCaseTemp, 0.0, 0.0, dtInputGateRegisterTr4On);
+                                  dtInputFo, dtInputV, dtInputCaseTemp, 0.0, 0.0, dtInputGateRegisterTr1On);
                     calcPoserLoss(modSimResult[5], modEnt[5], 0.0, 0.0, 0.0, dbDi6Pvf, dtDi6ErrFcoRatio,
                                   dtInputFo, dtInputV, dtInputCaseTemp, 0.0, 0.0, dtInputGateRegisterTr4On);
 

@@ -100,7 +100,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.Tests
             Assert.Same(ChopperN, circuit.Diode6.Module);
             Assert.Equal(new[] { 1, 5 }, circuit.GetElementGroupMemberNumbers(5));
             Assert.Equal(new[] { 4, 6 }, circuit.GetElementGroupMemberNumbers(4));
-            Assert.Equal(1, circuit.GetRefElementNumber(4));
+            Assert.Null(circuit.GetRefElementNumber(4));
             Assert.True(circuit.Module2Enabled);
             Assert.False(circuit.Module3Enabled);
 

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Jp.Co.GalleRex.PowerLossSim.IO;
 using Jp.Co.GalleRex.PowerLossSim.Models;
 using Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc;
@@ -137,6 +138,34 @@ namespace Jp.Co.GalleRex.PowerLossSim.Tests
         }
 
         [Fact]
+        public void Simulate_NpcType1_Diode5FollowsTr1TurnOnResistance()
+        {
+            var circuit = CreateCircuit("NpcType1");
+            var condition = TestData.CreateCondition(100, 0.9m);
+            Func<decimal> diode5Sw = () => new DesignEntity { Circuit = circuit, Condition = condition }.Simulate().DiodeResults[4].SwValue;
+            var baseline = diode5Sw();
+
+            condition.TransistorConditions[3].RgOnValue = 20;
+            var tr4Changed = diode5Sw();
+            condition.TransistorConditions[0].RgOnValue = 20;
+            var tr1Changed = diode5Sw();
+
+            Assert.Equal(baseline, tr4Changed);
+            Assert.NotEqual(baseline, tr1Changed);
+        }
+
+        [Fact]
+        public async Task Simulate_Anpc_ZeroCurrent_Ends()
+        {
+            var circuit = CreateCircuit("Anpc");
+
+            var simulation = Task.Run(() => Simulate(circuit, 0, 0.9m));
+
+            Assert.Same(simulation, await Task.WhenAny(simulation, Task.Delay(TimeSpan.FromSeconds(60))));
+            Assert.Equal(new[] { 0.1m }, (await simulation).IoDetails.Select(item => item.IoValue));
+        }
+
+        [Fact]
         public void Simulate_WithoutCircuitOrCondition_Throws()
         {
             var condition = TestData.CreateCondition(100, 0.9m);
@@ -200,6 +229,27 @@ namespace Jp.Co.GalleRex.PowerLossSim.Tests
             Assert.StartsWith("dtPVCE_fout:\t", lines[361]);
             Assert.StartsWith("dtPVCE_rg:\t", lines[365]);
             Assert.Equal(15, lines[366].Split('\t').Length);
+        }
+
+        [Fact]
+        public void DoCalculationTempUpper_Npc_GivesBothElementsOfAPairTheirMean()
+        {
+            var modules = Enumerable.Repeat(TestData.ReadSample().FindModule("M1IN1"), 6).ToArray();
+            var results = Enumerable.Range(0, 6).Select(item => new ModuleSimulationResult()).ToArray();
+            var condition = new SimulationCondition { dtInputGateRegisterTr3On = 2, dtInputGateRegisterTr4On = 30 };
+
+            Assert.True(NPCCalculation.doCalculationOneCycle(condition, modules, results, 0));
+            Assert.True(NPCCalculation.doCalculationTempUpper(modules, results, condition));
+
+            foreach (var pair in new[] { new[] { 0, 3 }, new[] { 1, 2 } })
+            {
+                Assert.Equal(results[pair[0]].dtTrMaxTemp, results[pair[1]].dtTrMaxTemp);
+                Assert.Equal(results[pair[0]].dtTrMinTemp, results[pair[1]].dtTrMinTemp);
+                Assert.Equal(results[pair[0]].dtDiMaxTemp, results[pair[1]].dtDiMaxTemp);
+                Assert.Equal(results[pair[0]].dtDiMinTemp, results[pair[1]].dtDiMinTemp);
+            }
+            Assert.Equal(results[4].dtDiMaxTemp, results[5].dtDiMaxTemp);
+            Assert.Equal(results[4].dtDiMinTemp, results[5].dtDiMinTemp);
         }
 
         [Fact]

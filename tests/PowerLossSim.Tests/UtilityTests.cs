@@ -50,6 +50,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.Tests
         public void MathUtility_FloorsToDigitAndFindsDigitPosition()
         {
             Assert.Equal(3.14, MathUtility.Floor(3.14159, 2), 10);
+            Assert.Equal(0.29, MathUtility.Floor(0.29, 2), 10);
             Assert.Equal(-1.3, MathUtility.Floor(-1.234, 1), 10);
             Assert.Equal(1200, MathUtility.Floor(1234.0, -2), 10);
             Assert.Equal(3.14m, MathUtility.Floor(3.14159m, 2));

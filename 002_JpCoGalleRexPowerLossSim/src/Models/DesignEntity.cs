@@ -466,15 +466,15 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
             var ioValues = new List<decimal>();
             // The step is IoValue divided by the partition number. Example: IoValue 100 with 10
             // partitions gives 10, 20, ... 100. Decimal arithmetic keeps the last step exactly at
-            // IoValue, so it is included. An IoValue of 0 gives a zero step and the loop never
-            // ends.
+            // IoValue, so it is included. An IoValue of 0 gives a zero step and no points, so only
+            // the minimum current below is calculated.
             var ioPartitionPoint = Condition.IoValue / SimulationResult.IoValuePartitionNumber;
-            for (var ioValue = ioPartitionPoint; ioValue <= Condition.IoValue; ioValue += ioPartitionPoint)
+            for (var ioValue = ioPartitionPoint; 0 < ioValue && ioValue <= Condition.IoValue; ioValue += ioPartitionPoint)
             {
                 ioValues.Add(ioValue);
             }
             //--- 最低出力電流を追加する。 ---
-            if (AdditionalIoMinValue < ioValues.Min())
+            if ((ioValues.Count == 0) || (AdditionalIoMinValue < ioValues.Min()))
             {
                 ioValues.Insert(0, AdditionalIoMinValue);
             }
@@ -558,7 +558,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
             var ioPartitionPoint = Condition.IoValue / SimulationResult.IoValuePartitionNumber;
             // Sweeps up to 1.2 times the set current. Example: IoValue 100 with step 10 runs to
             // 120, giving 12 points.
-            for (var ioValue = ioPartitionPoint; ioValue <= (Condition.IoValue * IoValueScale); ioValue += ioPartitionPoint)
+            for (var ioValue = ioPartitionPoint; 0 < ioValue && ioValue <= (Condition.IoValue * IoValueScale); ioValue += ioPartitionPoint)
             {
                 ioValues.Add(ioValue);
             }

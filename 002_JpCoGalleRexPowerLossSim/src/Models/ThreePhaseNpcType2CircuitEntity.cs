@@ -536,10 +536,10 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
             Diode1GroupNumber = 1;
             Diode5GroupNumber = 1;
 
-            // Unlike two-in-one, slot 4 receives the separate lower module, though it still
-            // records a reference to slot 1.
+            // Unlike two-in-one, slot 4 receives the separate lower module, so it refers to no
+            // other slot.
             Module4 = lowerModule;
-            BaseRefElementNumbers[4] = 1;
+            BaseRefElementNumbers[4] = null;
             Transistor4GroupNumber = 4;
             Diode4GroupNumber = 4;
             Diode6GroupNumber = 4;
