@@ -28,11 +28,11 @@ namespace Jp.Co.GalleRex.PowerLossSim.Utility
 
             // A negative digit floors to tens, hundreds and so on. For example, Floor(1234, -2)
             // goes 12.34, then 12, then 1200.
-            // The scaled value is rounded to the 15 significant digits a double holds before
-            // flooring, so Floor(0.29, 2) gives 0.29 and not 0.28 from 28.999999999999996.
             double mul = Math.Pow(10, digit);
 
             value *= mul;
+            // The scaled value is rounded to the 15 significant digits a double holds before
+            // flooring, so Floor(0.29, 2) gives 0.29 and not 0.28 from 28.999999999999996.
             value = Math.Floor(double.Parse(value.ToString("G15", CultureInfo.InvariantCulture), CultureInfo.InvariantCulture));
             value /= mul;
 
