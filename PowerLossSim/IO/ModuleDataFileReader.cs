@@ -124,7 +124,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.IO
         /// </summary>
         private string ReadFile(string sourceFilePath)
         {
-            // MODULEFILESPEC-93 ファイルに対する入出力を UTF-8 とする
+            // ファイルに対する入出力を UTF-8 とする
             using (StreamReader reader = new StreamReader(sourceFilePath, Encoding.UTF8))
             {
                 return reader.ReadToEnd();
