@@ -421,7 +421,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
         private void SetOneInOneToModule1(ModuleEntity module)
         {
             // 設定前のセグメント
-            var preModule1Segment = (ModuleSegment)(Module1 != null ? (int)Module1.Segment : 0);
+            var preModule1Segment = Module1 != null ? Module1.Segment : ModuleSegment.NotSet;
 
             Module1 = module;
             BaseRefElementNumbers[1] = null;
@@ -455,7 +455,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
         private void SetTwoInOneToModule1(ModuleEntity module)
         {
             // 設定前のセグメント
-            var preModule1Segment = (ModuleSegment)(Module1 != null ? (int)Module1.Segment : 0);
+            var preModule1Segment = Module1 != null ? Module1.Segment : ModuleSegment.NotSet;
 
             Module1 = module;
             BaseRefElementNumbers[1] = null;
@@ -490,7 +490,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
         private void UnsetModule1()
         {
             // 設定前のセグメント
-            var preModule1Segment = (ModuleSegment)(Module1 != null ? (int)Module1.Segment : 0);
+            var preModule1Segment = Module1 != null ? Module1.Segment : ModuleSegment.NotSet;
 
             Module1 = null;
             BaseRefElementNumbers[1] = null;
@@ -502,7 +502,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
             Diode4GroupNumber = null;
 
             // 設定前のセグメントがある場合のみ
-            if ((int)preModule1Segment != 0)
+            if (preModule1Segment != ModuleSegment.NotSet)
             {
                 Module2 = null;
                 BaseRefElementNumbers[2] = null;
