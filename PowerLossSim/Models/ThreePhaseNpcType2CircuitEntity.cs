@@ -460,7 +460,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
                         }
                         return false;
                     }
-                    SetChopperNToModule1(module, lowerModule);
+                    SetChopperPToModule1(module, lowerModule);
                 }
                 else
                 {
@@ -524,11 +524,11 @@ namespace Jp.Co.GalleRex.PowerLossSim.Models
         }
 
         /// <summary>
-        /// モジュール (チョッパー (N)) を モジュール 1 に設定する。
+        /// モジュール (チョッパー (P)) を モジュール 1 に設定する。
         /// </summary>
         /// <param name="module">モジュール。</param>
         /// <param name="lowerModule">下位モジュール。</param>
-        private void SetChopperNToModule1(ModuleEntity module, ModuleEntity lowerModule)
+        private void SetChopperPToModule1(ModuleEntity module, ModuleEntity lowerModule)
         {
             Module1 = module;
             BaseRefElementNumbers[1] = null;
