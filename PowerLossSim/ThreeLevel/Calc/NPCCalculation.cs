@@ -212,14 +212,12 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                 double dtRthSi_5 = double.Parse(modTmp[4].BaseInfo.ThermalContactResistanceValue.ToString());
                 double dtRthSi_6 = double.Parse(modTmp[5].BaseInfo.ThermalContactResistanceValue.ToString());
 
-                // Parsed with int.Parse, so a fractional InterpolationDegree throws rather than
-                // truncating.
-                int intQrr = int.Parse(modTmp[0].BaseInfo.InterpolationDegree.ToString());
-                int intQrr_2 = int.Parse(modTmp[1].BaseInfo.InterpolationDegree.ToString());
-                int intQrr_3 = int.Parse(modTmp[2].BaseInfo.InterpolationDegree.ToString());
-                int intQrr_4 = int.Parse(modTmp[3].BaseInfo.InterpolationDegree.ToString());
-                int intQrr_5 = int.Parse(modTmp[4].BaseInfo.InterpolationDegree.ToString());
-                int intQrr_6 = int.Parse(modTmp[5].BaseInfo.InterpolationDegree.ToString());
+                int intInterpolationDegree = modTmp[0].BaseInfo.InterpolationDegree;
+                int intInterpolationDegree_2 = modTmp[1].BaseInfo.InterpolationDegree;
+                int intInterpolationDegree_3 = modTmp[2].BaseInfo.InterpolationDegree;
+                int intInterpolationDegree_4 = modTmp[3].BaseInfo.InterpolationDegree;
+                int intInterpolationDegree_5 = modTmp[4].BaseInfo.InterpolationDegree;
+                int intInterpolationDegree_6 = modTmp[5].BaseInfo.InterpolationDegree;
 
                 List<double> ltTime = new List<double>();
                 List<double> ltTrPowerLoss1 = new List<double>();
@@ -332,7 +330,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     // a two-term form with exponent powers of time; a value of 4 gives a four-term
                     // exponential sum. Any other value leaves Zth at 0 for the whole run, so that
                     // device's temperature stays at its steady value.
-                    if (intQrr == 2)
+                    if (intInterpolationDegree == 2)
                     {
                         dtTr1 =
                             (dtRth_1 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2) / dtRth_3))
@@ -343,7 +341,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                             + dtRth_4a * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5a) / dtRth_6a)))
                             * dtRthDi;
                     }
-                    else if (intQrr == 4)
+                    else if (intInterpolationDegree == 4)
                     {
                         dtTr1 =
                             (dtRth_1 * (1 - Math.Exp(-1 * dtTime / dtRth_5))
@@ -358,7 +356,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                             + dtRth_4a * (1 - Math.Exp(-1 * dtTime / dtRth_8a)))
                             * dtRthDi;
                     }
-                    if (intQrr_2 == 2)
+                    if (intInterpolationDegree_2 == 2)
                     {
                         dtTrTr1 =
                             (dtRth_1_2 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2_2) / dtRth_3_2))
@@ -369,7 +367,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                             + dtRth_4a_2 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5a_2) / dtRth_6a_2)))
                             * dtRthDi_2;
                     }
-                    else if (intQrr_2 == 4)
+                    else if (intInterpolationDegree_2 == 4)
                     {
                         dtTrTr1 =
                             (dtRth_1_2 * (1 - Math.Exp(-1 * dtTime / dtRth_5_2))
@@ -390,7 +388,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     double dtTrTr3 = 0;
                     double dtTrTr4 = 0;
 
-                    if (intQrr_3 == 2)
+                    if (intInterpolationDegree_3 == 2)
                     {
                         dtTr3 =
                             (dtRth_1_3 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2_3) / dtRth_3_3))
@@ -401,7 +399,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                             + dtRth_4a_3 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5a_3) / dtRth_6a_3)))
                             * dtRthDi_3;
                     }
-                    else if (intQrr_3 == 4)
+                    else if (intInterpolationDegree_3 == 4)
                     {
                         dtTr3 =
                             (dtRth_1_3 * (1 - Math.Exp(-1 * dtTime / dtRth_5_3))
@@ -416,7 +414,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                             + dtRth_4a_3 * (1 - Math.Exp(-1 * dtTime / dtRth_8a_3)))
                             * dtRthDi_3;
                     }
-                    if (intQrr_4 == 2)
+                    if (intInterpolationDegree_4 == 2)
                     {
                         dtTrTr3 =
                             (dtRth_1_4 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2_4) / dtRth_3_4))
@@ -427,7 +425,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                             + dtRth_4_5 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5_5) / dtRth_6_5)))
                             * dtRthDi_4;
                     }
-                    else if (intQrr_4 == 4)
+                    else if (intInterpolationDegree_4 == 4)
                     {
                         dtTrTr3 =
                             (dtRth_1_4 * (1 - Math.Exp(-1 * dtTime / dtRth_5_4))
@@ -446,14 +444,14 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     double dtTr5 = 0;
                     double dtTr6 = 0;
 
-                    if (intQrr_5 == 2)
+                    if (intInterpolationDegree_5 == 2)
                     {
                         dtTr5 =
                             (dtRth_1_6 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2_6) / dtRth_3_6))
                             + dtRth_4_6 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5_6) / dtRth_6_6)))
                             * dtRthDi_5;
                     }
-                    else if (intQrr_5 == 4)
+                    else if (intInterpolationDegree_5 == 4)
                     {
                         dtTr5 =
                             (dtRth_1_6 * (1 - Math.Exp(-1 * dtTime / dtRth_5_6))
@@ -462,14 +460,14 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                             + dtRth_4_6 * (1 - Math.Exp(-1 * dtTime / dtRth_8_6)))
                             * dtRthDi_5;
                     }
-                    if (intQrr_6 == 2)
+                    if (intInterpolationDegree_6 == 2)
                     {
                         dtTr6 =
                             (dtRth_1_7 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2_7) / dtRth_3_7))
                             + dtRth_4_7 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5_7) / dtRth_6_7)))
                             * dtRthDi_6;
                     }
-                    else if (intQrr_6 == 4)
+                    else if (intInterpolationDegree_6 == 4)
                     {
                         dtTr6 =
                             (dtRth_1_7 * (1 - Math.Exp(-1 * dtTime / dtRth_5_7))
@@ -673,16 +671,16 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                 }
 
                 // 平均
-                modSimResult[0].dtTrAveTemp = modSimResult[0].dtTrAveTemp / (double)360d;
-                modSimResult[0].dtDiAveTemp = modSimResult[0].dtDiAveTemp / (double)360d;
-                modSimResult[1].dtTrAveTemp = modSimResult[1].dtTrAveTemp / (double)360d;
-                modSimResult[1].dtDiAveTemp = modSimResult[1].dtDiAveTemp / (double)360d;
-                modSimResult[2].dtTrAveTemp = modSimResult[2].dtTrAveTemp / (double)360d;
-                modSimResult[2].dtDiAveTemp = modSimResult[2].dtDiAveTemp / (double)360d;
-                modSimResult[3].dtTrAveTemp = modSimResult[3].dtTrAveTemp / (double)360d;
-                modSimResult[3].dtDiAveTemp = modSimResult[3].dtDiAveTemp / (double)360d;
-                modSimResult[4].dtDiAveTemp = modSimResult[4].dtDiAveTemp / (double)360d;
-                modSimResult[5].dtDiAveTemp = modSimResult[5].dtDiAveTemp / (double)360d;
+                modSimResult[0].dtTrAveTemp = modSimResult[0].dtTrAveTemp / 360d;
+                modSimResult[0].dtDiAveTemp = modSimResult[0].dtDiAveTemp / 360d;
+                modSimResult[1].dtTrAveTemp = modSimResult[1].dtTrAveTemp / 360d;
+                modSimResult[1].dtDiAveTemp = modSimResult[1].dtDiAveTemp / 360d;
+                modSimResult[2].dtTrAveTemp = modSimResult[2].dtTrAveTemp / 360d;
+                modSimResult[2].dtDiAveTemp = modSimResult[2].dtDiAveTemp / 360d;
+                modSimResult[3].dtTrAveTemp = modSimResult[3].dtTrAveTemp / 360d;
+                modSimResult[3].dtDiAveTemp = modSimResult[3].dtDiAveTemp / 360d;
+                modSimResult[4].dtDiAveTemp = modSimResult[4].dtDiAveTemp / 360d;
+                modSimResult[5].dtDiAveTemp = modSimResult[5].dtDiAveTemp / 360d;
 
                 // Tr
                 modSimResult[0].dtTrMaxTemp = (modSimResult[0].dtTrMaxTemp + modSimResult[3].dtTrMaxTemp) / 2;
