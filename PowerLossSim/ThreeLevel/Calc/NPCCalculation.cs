@@ -1536,7 +1536,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     decimal decTr3RgErrFcoRatio = modEnt[2].GetErrFromRgErr(decimal.Parse(dtInputGateRegisterTr3On.ToString())) / modEnt[2].GetErrFromRgErr(modEnt[2].BaseInfo.RgOnValue);
                     decimal decTr4RgErrFcoRatio = modEnt[3].GetErrFromRgErr(decimal.Parse(dtInputGateRegisterTr4On.ToString())) / modEnt[3].GetErrFromRgErr(modEnt[3].BaseInfo.RgOnValue);
                     // Di5 scales with the Tr1 turn-on resistance here and Di6 with Tr4's, as in the
-                    // calcPoserLoss calls below.
+                    // calcPowerLoss calls below.
                     decimal decDi5RgErrFcoRatio = modEnt[4].GetErrFromRgErr(decimal.Parse(dtInputGateRegisterTr1On.ToString())) / modEnt[4].GetErrFromRgErr(modEnt[4].BaseInfo.RgOnValue);
                     decimal decDi6RgErrFcoRatio = modEnt[5].GetErrFromRgErr(decimal.Parse(dtInputGateRegisterTr4On.ToString())) / modEnt[5].GetErrFromRgErr(modEnt[5].BaseInfo.RgOnValue);
 
@@ -1571,15 +1571,15 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
 
                     // Powerlossの計算
                     // パターン1
-                    calcPoserLoss(modSimResult[0], modEnt[0], dtCalTr1Pvce, dtCalTr1EonFc, dtCalTr1EoffFc, dtCalDi1Pvf, dtCalDi1ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr1On, dtInputGateRegisterTr1Off, dtInputGateRegisterTr1On);
-                    calcPoserLoss(modSimResult[1], modEnt[1], dtCalTr2Pvce, dtCalTr2EonFc, dtCalTr2EoffFc, dtCalDi2Pvf, dtCalDi2ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr2On, dtInputGateRegisterTr2Off, dtInputGateRegisterTr2On);
-                    calcPoserLoss(modSimResult[2], modEnt[2], dtCalTr3Pvce, dtCalTr3EonFc, dtCalTr3EoffFc, dtCalDi3Pvf, dtCalDi3ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr3On, dtInputGateRegisterTr3Off, dtInputGateRegisterTr3On);
-                    calcPoserLoss(modSimResult[3], modEnt[3], dtCalTr4Pvce, dtCalTr4EonFc, dtCalTr4EoffFc, dtCalDi4Pvf, dtCalDi4ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr4On, dtInputGateRegisterTr4Off, dtInputGateRegisterTr4On);
+                    calcPowerLoss(modSimResult[0], modEnt[0], dtCalTr1Pvce, dtCalTr1EonFc, dtCalTr1EoffFc, dtCalDi1Pvf, dtCalDi1ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr1On, dtInputGateRegisterTr1Off, dtInputGateRegisterTr1On);
+                    calcPowerLoss(modSimResult[1], modEnt[1], dtCalTr2Pvce, dtCalTr2EonFc, dtCalTr2EoffFc, dtCalDi2Pvf, dtCalDi2ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr2On, dtInputGateRegisterTr2Off, dtInputGateRegisterTr2On);
+                    calcPowerLoss(modSimResult[2], modEnt[2], dtCalTr3Pvce, dtCalTr3EonFc, dtCalTr3EoffFc, dtCalDi3Pvf, dtCalDi3ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr3On, dtInputGateRegisterTr3Off, dtInputGateRegisterTr3On);
+                    calcPowerLoss(modSimResult[3], modEnt[3], dtCalTr4Pvce, dtCalTr4EonFc, dtCalTr4EoffFc, dtCalDi4Pvf, dtCalDi4ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr4On, dtInputGateRegisterTr4Off, dtInputGateRegisterTr4On);
                     // Clamp diodes have no transistor, so the IGBT terms and the on/off
                     // resistances are 0. Only their recovery term carries a gate-resistance
                     // factor.
-                    calcPoserLoss(modSimResult[4], modEnt[4], 0, 0, 0, dtCalDi5Pvf, dtCalDi5ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, 0, 0, dtInputGateRegisterTr1On);
-                    calcPoserLoss(modSimResult[5], modEnt[5], 0, 0, 0, dtCalDi6Pvf, dtCalDi6ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, 0, 0, dtInputGateRegisterTr4On);
+                    calcPowerLoss(modSimResult[4], modEnt[4], 0, 0, 0, dtCalDi5Pvf, dtCalDi5ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, 0, 0, dtInputGateRegisterTr1On);
+                    calcPowerLoss(modSimResult[5], modEnt[5], 0, 0, 0, dtCalDi6Pvf, dtCalDi6ErrFc, dtInputFo, dtInputV, dtInputCaseTemp, 0, 0, dtInputGateRegisterTr4On);
 
                     // 共通リストの設定
                     for (int cnt = 0; cnt < modSimResult.Length; cnt++)
@@ -1772,7 +1772,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
         /// doCalculationOneCycle resets them. Any exception here is swallowed, so that step's
         /// contribution can be partly added and the caller still sees success.
         /// </summary>
-        private static void calcPoserLoss(
+        private static void calcPowerLoss(
               ModuleSimulationResult modSimResult
             , Jp.Co.GalleRex.PowerLossSim.Models.ModuleEntity modEnt
             , double dtTr1Pvce

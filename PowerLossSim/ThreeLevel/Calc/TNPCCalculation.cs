@@ -619,19 +619,19 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     Di6_dtPowerloss = (dtDi6ErrFcoRatio * r_Err_Di6 * (dtInputV / Vcc6) + dbDi6Pvf) / dtTimePerDiv * 1000;
 
                     // 各内部データ(損失、温度)の算出
-                    calcPoserLoss(modSimResult[0], modEnt[0], dbTr1Pvce, dtTr1EonFcoRatio, dtTr1EoffFcoRatio, dbDi1Pvf, dtDi1ErrFcoRatio,
+                    calcPowerLoss(modSimResult[0], modEnt[0], dbTr1Pvce, dtTr1EonFcoRatio, dtTr1EoffFcoRatio, dbDi1Pvf, dtDi1ErrFcoRatio,
                                   dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr1On, dtInputGateRegisterTr1Off, dtInputGateRegisterTr1On);
-                    calcPoserLoss(modSimResult[1], modEnt[1], dbTr2Pvce, dtTr2EonFcoRatio, dtTr2EoffFcoRatio, dbDi2Pvf, dtDi2ErrFcoRatio,
+                    calcPowerLoss(modSimResult[1], modEnt[1], dbTr2Pvce, dtTr2EonFcoRatio, dtTr2EoffFcoRatio, dbDi2Pvf, dtDi2ErrFcoRatio,
                                   dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr2On, dtInputGateRegisterTr2Off, dtInputGateRegisterTr2On);
-                    calcPoserLoss(modSimResult[2], modEnt[2], dbTr3Pvce, dtTr3EonFcoRatio, dtTr3EoffFcoRatio, dbDi3Pvf, dtDi3ErrFcoRatio,
+                    calcPowerLoss(modSimResult[2], modEnt[2], dbTr3Pvce, dtTr3EonFcoRatio, dtTr3EoffFcoRatio, dbDi3Pvf, dtDi3ErrFcoRatio,
                                   dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr3On, dtInputGateRegisterTr3Off, dtInputGateRegisterTr3On);
-                    calcPoserLoss(modSimResult[3], modEnt[3], dbTr4Pvce, dtTr4EonFcoRatio, dtTr4EoffFcoRatio, dbDi4Pvf, dtDi4ErrFcoRatio,
+                    calcPowerLoss(modSimResult[3], modEnt[3], dbTr4Pvce, dtTr4EonFcoRatio, dtTr4EoffFcoRatio, dbDi4Pvf, dtDi4ErrFcoRatio,
                                   dtInputFo, dtInputV, dtInputCaseTemp, dtInputGateRegisterTr4On, dtInputGateRegisterTr4Off, dtInputGateRegisterTr4On);
                     // D5 and D6 themselves are given no current or Vf in this loop, so their
                     // division values stay 0.
-                    calcPoserLoss(modSimResult[4], modEnt[4], 0.0, 0.0, 0.0, dbDi5Pvf, dtDi5ErrFcoRatio,
+                    calcPowerLoss(modSimResult[4], modEnt[4], 0.0, 0.0, 0.0, dbDi5Pvf, dtDi5ErrFcoRatio,
                                   dtInputFo, dtInputV, dtInputCaseTemp, 0.0, 0.0, dtInputGateRegisterTr1On);
-                    calcPoserLoss(modSimResult[5], modEnt[5], 0.0, 0.0, 0.0, dbDi6Pvf, dtDi6ErrFcoRatio,
+                    calcPowerLoss(modSimResult[5], modEnt[5], 0.0, 0.0, 0.0, dbDi6Pvf, dtDi6ErrFcoRatio,
                                   dtInputFo, dtInputV, dtInputCaseTemp, 0.0, 0.0, dtInputGateRegisterTr4On);
 
                     // 分割の中心角を格納
@@ -1665,7 +1665,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
         }
         #endregion
 
-        #region 各内部データの算出：calcPoserLoss メソッド
+        #region 各内部データの算出：calcPowerLoss メソッド
         /// <summary>
         /// SET状態での 各種損失、各温度の算出を行い、モジュールのデータ保持クラスに格納する
         /// </summary>
@@ -1677,7 +1677,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
         /// <param name="dtInputFo">出力周波数</param>
         /// <param name="dtInputV">印加電圧</param>
         /// <param name="dtInputCaseTemp">周囲温度</param>
-        private static void calcPoserLoss(ModuleSimulationResult modSimResult, ModuleEntity modEnt,
+        private static void calcPowerLoss(ModuleSimulationResult modSimResult, ModuleEntity modEnt,
                                             double dtTr1Pvce , double dtTr1EonFcoRatio, double dtTr1EoffFcoRatio,
                                             double dtDi1Pvce , double dtDi1ErrFcoRatio, double dtInputFo,
                                             double dtInputV  , double dtInputCaseTemp
