@@ -1058,13 +1058,13 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                 double dtRthDiModule5C = (double)modTmp[4].BaseInfo.ThermalContactResistanceValue;
                 double dtRthDiModule6C = (double)modTmp[5].BaseInfo.ThermalContactResistanceValue;
 
-                int interpolationDegree1 = (int)modTmp[0].BaseInfo.InterpolationDegree;
-                int interpolationDegree2 = (int)modTmp[1].BaseInfo.InterpolationDegree;
-                int interpolationDegree3 = (int)modTmp[2].BaseInfo.InterpolationDegree;
-                int interpolationDegree4 = (int)modTmp[3].BaseInfo.InterpolationDegree;
+                int interpolationDegree1 = modTmp[0].BaseInfo.InterpolationDegree;
+                int interpolationDegree2 = modTmp[1].BaseInfo.InterpolationDegree;
+                int interpolationDegree3 = modTmp[2].BaseInfo.InterpolationDegree;
+                int interpolationDegree4 = modTmp[3].BaseInfo.InterpolationDegree;
                 //補間係数には、D5、D6のデータは格納されていない必要があるので、使わない予定
-                int interpolationDegree5 = (int)modTmp[4].BaseInfo.InterpolationDegree;
-                int interpolationDegree6 = (int)modTmp[5].BaseInfo.InterpolationDegree;
+                int interpolationDegree5 = modTmp[4].BaseInfo.InterpolationDegree;
+                int interpolationDegree6 = modTmp[5].BaseInfo.InterpolationDegree;
 
                 List<double> lt1 = new List<double>();
                 List<double> lt2 = new List<double>();
