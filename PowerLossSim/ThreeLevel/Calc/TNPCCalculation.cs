@@ -490,22 +490,22 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     double Vcc5 = 0.0;
                     double Vcc6 = 0.0;
 
-                    decimal radio_Eon_Tr1 = 0;
-                    decimal radio_Eon_Tr2 = 0;
-                    decimal radio_Eon_Tr3 = 0;
-                    decimal radio_Eon_Tr4 = 0;
+                    decimal ratio_Eon_Tr1 = 0;
+                    decimal ratio_Eon_Tr2 = 0;
+                    decimal ratio_Eon_Tr3 = 0;
+                    decimal ratio_Eon_Tr4 = 0;
 
-                    decimal radio_Eoff_Tr1 = 0;
-                    decimal radio_Eoff_Tr2 = 0;
-                    decimal radio_Eoff_Tr3 = 0;
-                    decimal radio_Eoff_Tr4 = 0;
+                    decimal ratio_Eoff_Tr1 = 0;
+                    decimal ratio_Eoff_Tr2 = 0;
+                    decimal ratio_Eoff_Tr3 = 0;
+                    decimal ratio_Eoff_Tr4 = 0;
 
-                    decimal radio_Err_Di1 = 0;
-                    decimal radio_Err_Di2 = 0;
-                    decimal radio_Err_Di3 = 0;
-                    decimal radio_Err_Di4 = 0;
-                    decimal radio_Err_Di5 = 0;
-                    decimal radio_Err_Di6 = 0;
+                    decimal ratio_Err_Di1 = 0;
+                    decimal ratio_Err_Di2 = 0;
+                    decimal ratio_Err_Di3 = 0;
+                    decimal ratio_Err_Di4 = 0;
+                    decimal ratio_Err_Di5 = 0;
+                    decimal ratio_Err_Di6 = 0;
 
                     double r_Eon_Tr1 = 0; ;
                     double r_Eon_Tr2 = 0; ;
@@ -537,40 +537,40 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     // Each ratio is the energy at the entered gate resistance divided by the
                     // energy at the datasheet resistance. It is 1 when the two resistances match.
                     // A zero denominator throws, which makes the method return false.
-                    radio_Eon_Tr1 = modEnt[0].GetEswOnFromRgEswOn((decimal)(dtInputGateRegisterTr1On)) / modEnt[0].GetEswOnFromRgEswOn(modEnt[0].BaseInfo.RgOnValue);
-                    radio_Eon_Tr2 = modEnt[1].GetEswOnFromRgEswOn((decimal)(dtInputGateRegisterTr2On)) / modEnt[1].GetEswOnFromRgEswOn(modEnt[1].BaseInfo.RgOnValue);
-                    radio_Eon_Tr3 = modEnt[2].GetEswOnFromRgEswOn((decimal)(dtInputGateRegisterTr3On)) / modEnt[2].GetEswOnFromRgEswOn(modEnt[2].BaseInfo.RgOnValue);
-                    radio_Eon_Tr4 = modEnt[3].GetEswOnFromRgEswOn((decimal)(dtInputGateRegisterTr4On)) / modEnt[3].GetEswOnFromRgEswOn(modEnt[3].BaseInfo.RgOnValue);
+                    ratio_Eon_Tr1 = modEnt[0].GetEswOnFromRgEswOn((decimal)(dtInputGateRegisterTr1On)) / modEnt[0].GetEswOnFromRgEswOn(modEnt[0].BaseInfo.RgOnValue);
+                    ratio_Eon_Tr2 = modEnt[1].GetEswOnFromRgEswOn((decimal)(dtInputGateRegisterTr2On)) / modEnt[1].GetEswOnFromRgEswOn(modEnt[1].BaseInfo.RgOnValue);
+                    ratio_Eon_Tr3 = modEnt[2].GetEswOnFromRgEswOn((decimal)(dtInputGateRegisterTr3On)) / modEnt[2].GetEswOnFromRgEswOn(modEnt[2].BaseInfo.RgOnValue);
+                    ratio_Eon_Tr4 = modEnt[3].GetEswOnFromRgEswOn((decimal)(dtInputGateRegisterTr4On)) / modEnt[3].GetEswOnFromRgEswOn(modEnt[3].BaseInfo.RgOnValue);
                     
-                    radio_Eoff_Tr1 = modEnt[0].GetEswOffFromRgEswOff((decimal)(dtInputGateRegisterTr1Off)) / modEnt[0].GetEswOffFromRgEswOff(modEnt[0].BaseInfo.RgOffValue);
-                    radio_Eoff_Tr2 = modEnt[1].GetEswOffFromRgEswOff((decimal)(dtInputGateRegisterTr2Off)) / modEnt[1].GetEswOffFromRgEswOff(modEnt[1].BaseInfo.RgOffValue);
-                    radio_Eoff_Tr3 = modEnt[2].GetEswOffFromRgEswOff((decimal)(dtInputGateRegisterTr3Off)) / modEnt[2].GetEswOffFromRgEswOff(modEnt[2].BaseInfo.RgOffValue);
-                    radio_Eoff_Tr4 = modEnt[3].GetEswOffFromRgEswOff((decimal)(dtInputGateRegisterTr4Off)) / modEnt[3].GetEswOffFromRgEswOff(modEnt[3].BaseInfo.RgOffValue);
+                    ratio_Eoff_Tr1 = modEnt[0].GetEswOffFromRgEswOff((decimal)(dtInputGateRegisterTr1Off)) / modEnt[0].GetEswOffFromRgEswOff(modEnt[0].BaseInfo.RgOffValue);
+                    ratio_Eoff_Tr2 = modEnt[1].GetEswOffFromRgEswOff((decimal)(dtInputGateRegisterTr2Off)) / modEnt[1].GetEswOffFromRgEswOff(modEnt[1].BaseInfo.RgOffValue);
+                    ratio_Eoff_Tr3 = modEnt[2].GetEswOffFromRgEswOff((decimal)(dtInputGateRegisterTr3Off)) / modEnt[2].GetEswOffFromRgEswOff(modEnt[2].BaseInfo.RgOffValue);
+                    ratio_Eoff_Tr4 = modEnt[3].GetEswOffFromRgEswOff((decimal)(dtInputGateRegisterTr4Off)) / modEnt[3].GetEswOffFromRgEswOff(modEnt[3].BaseInfo.RgOffValue);
 
-                    radio_Err_Di1 = modEnt[0].GetErrFromRgErr((decimal)(dtInputGateRegisterTr1On)) / modEnt[0].GetErrFromRgErr(modEnt[0].BaseInfo.RgOnValue);
-                    radio_Err_Di2 = modEnt[1].GetErrFromRgErr((decimal)(dtInputGateRegisterTr2On)) / modEnt[1].GetErrFromRgErr(modEnt[1].BaseInfo.RgOnValue);
-                    radio_Err_Di3 = modEnt[2].GetErrFromRgErr((decimal)(dtInputGateRegisterTr3On)) / modEnt[2].GetErrFromRgErr(modEnt[2].BaseInfo.RgOnValue);
-                    radio_Err_Di4 = modEnt[3].GetErrFromRgErr((decimal)(dtInputGateRegisterTr4On)) / modEnt[3].GetErrFromRgErr(modEnt[3].BaseInfo.RgOnValue);
+                    ratio_Err_Di1 = modEnt[0].GetErrFromRgErr((decimal)(dtInputGateRegisterTr1On)) / modEnt[0].GetErrFromRgErr(modEnt[0].BaseInfo.RgOnValue);
+                    ratio_Err_Di2 = modEnt[1].GetErrFromRgErr((decimal)(dtInputGateRegisterTr2On)) / modEnt[1].GetErrFromRgErr(modEnt[1].BaseInfo.RgOnValue);
+                    ratio_Err_Di3 = modEnt[2].GetErrFromRgErr((decimal)(dtInputGateRegisterTr3On)) / modEnt[2].GetErrFromRgErr(modEnt[2].BaseInfo.RgOnValue);
+                    ratio_Err_Di4 = modEnt[3].GetErrFromRgErr((decimal)(dtInputGateRegisterTr4On)) / modEnt[3].GetErrFromRgErr(modEnt[3].BaseInfo.RgOnValue);
                     // D5 is scaled with the Tr1 on-resistance and D6 with the Tr4 on-resistance.
-                    radio_Err_Di5 = modEnt[4].GetErrFromRgErr((decimal)(dtInputGateRegisterTr1On)) / modEnt[4].GetErrFromRgErr(modEnt[4].BaseInfo.RgOnValue);
-                    radio_Err_Di6 = modEnt[5].GetErrFromRgErr((decimal)(dtInputGateRegisterTr4On)) / modEnt[5].GetErrFromRgErr(modEnt[5].BaseInfo.RgOnValue);
+                    ratio_Err_Di5 = modEnt[4].GetErrFromRgErr((decimal)(dtInputGateRegisterTr1On)) / modEnt[4].GetErrFromRgErr(modEnt[4].BaseInfo.RgOnValue);
+                    ratio_Err_Di6 = modEnt[5].GetErrFromRgErr((decimal)(dtInputGateRegisterTr4On)) / modEnt[5].GetErrFromRgErr(modEnt[5].BaseInfo.RgOnValue);
 
-                    r_Eon_Tr1 = (double)(radio_Eon_Tr1);
-                    r_Eon_Tr2 = (double)(radio_Eon_Tr2);
-                    r_Eon_Tr3 = (double)(radio_Eon_Tr3);
-                    r_Eon_Tr4 = (double)(radio_Eon_Tr4);
+                    r_Eon_Tr1 = (double)(ratio_Eon_Tr1);
+                    r_Eon_Tr2 = (double)(ratio_Eon_Tr2);
+                    r_Eon_Tr3 = (double)(ratio_Eon_Tr3);
+                    r_Eon_Tr4 = (double)(ratio_Eon_Tr4);
                     
-                    r_Eoff_Tr1 = (double)(radio_Eoff_Tr1);
-                    r_Eoff_Tr2 = (double)(radio_Eoff_Tr2);
-                    r_Eoff_Tr3 = (double)(radio_Eoff_Tr3);
-                    r_Eoff_Tr4 = (double)(radio_Eoff_Tr4);
+                    r_Eoff_Tr1 = (double)(ratio_Eoff_Tr1);
+                    r_Eoff_Tr2 = (double)(ratio_Eoff_Tr2);
+                    r_Eoff_Tr3 = (double)(ratio_Eoff_Tr3);
+                    r_Eoff_Tr4 = (double)(ratio_Eoff_Tr4);
 
-                    r_Err_Di1 = (double)(radio_Err_Di1);
-                    r_Err_Di2 = (double)(radio_Err_Di2);
-                    r_Err_Di3 = (double)(radio_Err_Di3);
-                    r_Err_Di4 = (double)(radio_Err_Di4);
-                    r_Err_Di5 = (double)(radio_Err_Di5);
-                    r_Err_Di6 = (double)(radio_Err_Di6);
+                    r_Err_Di1 = (double)(ratio_Err_Di1);
+                    r_Err_Di2 = (double)(ratio_Err_Di2);
+                    r_Err_Di3 = (double)(ratio_Err_Di3);
+                    r_Err_Di4 = (double)(ratio_Err_Di4);
+                    r_Err_Di5 = (double)(ratio_Err_Di5);
+                    r_Err_Di6 = (double)(ratio_Err_Di6);
 
                     //Tr1
                     double Tr1_dtPowerloss = 0.0;
@@ -1066,40 +1066,40 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                 int interpolationDegree5 = modTmp[4].BaseInfo.InterpolationDegree;
                 int interpolationDegree6 = modTmp[5].BaseInfo.InterpolationDegree;
 
-                List<double> lt1 = new List<double>();
-                List<double> lt2 = new List<double>();
-                List<double> lt3 = new List<double>();
-                List<double> lt4 = new List<double>();
-                List<double> lt4a = new List<double>();
-                List<double> lt5 = new List<double>();
-                List<double> lt6 = new List<double>();
-                List<double> lt7 = new List<double>();
-                List<double> lt8 = new List<double>();
-                List<double> lt9 = new List<double>();
-                List<double> lt10 = new List<double>();
-                List<double> lt11 = new List<double>();
-                List<double> lt12 = new List<double>();
-                List<double> lt13 = new List<double>();
-                List<double> lt14 = new List<double>();
-                List<double> lt15 = new List<double>();
-                List<double> lt16 = new List<double>();
-                List<double> lt17 = new List<double>();
-                List<double> lt18 = new List<double>();
-                List<double> lt19 = new List<double>();
-                List<double> lt20 = new List<double>();
+                List<double> ltTime = new List<double>();
+                List<double> ltTrPowerLoss1 = new List<double>();
+                List<double> ltDiPowerLoss1 = new List<double>();
+                List<double> ltTrPowerLoss2 = new List<double>();
+                List<double> ltZthDi4 = new List<double>();
+                List<double> ltDiPowerLoss2 = new List<double>();
+                List<double> ltTrPowerLoss3 = new List<double>();
+                List<double> ltDiPowerLoss3 = new List<double>();
+                List<double> ltTrPowerLoss4 = new List<double>();
+                List<double> ltDiPowerLoss4 = new List<double>();
+                List<double> ltDiPowerLoss5 = new List<double>();
+                List<double> ltDiPowerLoss6 = new List<double>();
+                List<double> ltZthTr1 = new List<double>();
+                List<double> ltZthDi1 = new List<double>();
+                List<double> ltZthTr2 = new List<double>();
+                List<double> ltZthDi2 = new List<double>();
+                List<double> ltZthTr3 = new List<double>();
+                List<double> ltZthDi3 = new List<double>();
+                List<double> ltZthDi6 = new List<double>();
+                List<double> ltZthTr4 = new List<double>();
+                List<double> ltZthDi5 = new List<double>();
 
                 //波形データから、時間と熱抵抗から温度上昇を計算するためのデータを取得
                 double dtCaseTemp = simCon.dtInputCaseTemp; 
-                double Tjmax1 = modSimResult[0].dtPIGBT_rg; 
-                double Tjind1 = modSimResult[0].dtPFRD_rg;  
-                double Tjmax2 = modSimResult[1].dtPIGBT_rg; 
-                double Tjind2 = modSimResult[1].dtPFRD_rg; 
-                double Tjmax3 = modSimResult[2].dtPIGBT_rg; 
-                double Tjind3 = modSimResult[2].dtPFRD_rg; 
-                double Tjmax4 = modSimResult[3].dtPIGBT_rg; 
-                double Tjind4 = modSimResult[3].dtPFRD_rg; 
-                double Tjrd1 = modSimResult[4].dtPFRD_rg;
-                double Tjrd2 = modSimResult[5].dtPFRD_rg;
+                double dtPIGBTBase = modSimResult[0].dtPIGBT_rg; 
+                double dtPFRDBase = modSimResult[0].dtPFRD_rg;  
+                double dtPIGBTBase_2 = modSimResult[1].dtPIGBT_rg; 
+                double dtPFRDBase_2 = modSimResult[1].dtPFRD_rg; 
+                double dtPIGBTBase_3 = modSimResult[2].dtPIGBT_rg; 
+                double dtPFRDBase_3 = modSimResult[2].dtPFRD_rg; 
+                double dtPIGBTBase_4 = modSimResult[3].dtPIGBT_rg; 
+                double dtPFRDBase_4 = modSimResult[3].dtPFRD_rg; 
+                double dtPFRDBase_5 = modSimResult[4].dtPFRD_rg;
+                double dtPFRDBase_6 = modSimResult[5].dtPFRD_rg;
                 double Tt, Td, Ttd;
 
                 // The 360 division samples are repeated into 720 points. The second copy's time is
@@ -1119,24 +1119,24 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                         CalcT = CalcT + (modSimResult[0].ltTime[(int)(loadRadRange * 1) - 1] / 1000);
                     }
 
-                    lt1.Add(CalcT); //時間
-                    lt2.Add(modSimResult[0].lt_Tr_Powerloss[s]); //Tr1の損失
-                    lt3.Add(modSimResult[0].lt_Di_Powerloss[s]);//D1の損失
-                    lt4.Add(modSimResult[1].lt_Tr_Powerloss[s]);//Tr2の損失
-                    lt5.Add(modSimResult[1].lt_Di_Powerloss[s]);//D2の損失
-                    lt6.Add(modSimResult[2].lt_Tr_Powerloss[s]);//Tr3の損失
-                    lt7.Add(modSimResult[2].lt_Di_Powerloss[s]);//D3の損失
-                    lt8.Add(modSimResult[3].lt_Tr_Powerloss[s]);//Tr4の損失
-                    lt9.Add(modSimResult[3].lt_Di_Powerloss[s]);//D4の損失
-                    lt10.Add(modSimResult[4].lt_Di_Powerloss[s]);//D5の損失
-                    lt11.Add(modSimResult[5].lt_Di_Powerloss[s]);//D6の損失
+                    ltTime.Add(CalcT); //時間
+                    ltTrPowerLoss1.Add(modSimResult[0].lt_Tr_Powerloss[s]); //Tr1の損失
+                    ltDiPowerLoss1.Add(modSimResult[0].lt_Di_Powerloss[s]);//D1の損失
+                    ltTrPowerLoss2.Add(modSimResult[1].lt_Tr_Powerloss[s]);//Tr2の損失
+                    ltDiPowerLoss2.Add(modSimResult[1].lt_Di_Powerloss[s]);//D2の損失
+                    ltTrPowerLoss3.Add(modSimResult[2].lt_Tr_Powerloss[s]);//Tr3の損失
+                    ltDiPowerLoss3.Add(modSimResult[2].lt_Di_Powerloss[s]);//D3の損失
+                    ltTrPowerLoss4.Add(modSimResult[3].lt_Tr_Powerloss[s]);//Tr4の損失
+                    ltDiPowerLoss4.Add(modSimResult[3].lt_Di_Powerloss[s]);//D4の損失
+                    ltDiPowerLoss5.Add(modSimResult[4].lt_Di_Powerloss[s]);//D5の損失
+                    ltDiPowerLoss6.Add(modSimResult[5].lt_Di_Powerloss[s]);//D6の損失
                 }
 
-                Console.WriteLine(lt1.Count);
+                Console.WriteLine(ltTime.Count);
                 // 過渡熱抵抗の計算
                 for (int i = 0; i < (int)(loadRadRange * 2); i++)
                 {
-                    double dt1a = lt1[i];
+                    double dt1a = ltTime[i];
                     // Moves the sample time from the division center to the division end. Example:
                     // for i = 0, the time is multiplied by 1 / 0.5, so 0.0278 ms becomes 0.0556
                     // ms.
@@ -1220,18 +1220,16 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                         dt11 = (dtr1a6 * (1 - Math.Exp(-1 * dt1a / dtj1a6)) + dtr2a6 * (1 - Math.Exp(-1 * dt1a / dtt2a6)) + dtr3a6 * (1 - Math.Exp(-1 * dt1a / dtt3a6)) + dtr4a6 * (1 - Math.Exp(-1 * dt1a / dtt4a6))) * dtRthDiRmodule6;
                     }
 
-                    lt12.Add(dt2);
-                    lt13.Add(dt3);
-                    lt14.Add(dt4);
-                    lt15.Add(dt5);
-                    lt16.Add(dt6);
-                    lt17.Add(dt7);
-                    // lt19 and lt4a hold Tr4/D4, and lt20 and lt18 hold D5/D6. The indexes do not
-                    // follow the list numbers.
-                    lt19.Add(dt8);
-                    lt4a.Add(dt9);
-                    lt20.Add(dt10);
-                    lt18.Add(dt11);
+                    ltZthTr1.Add(dt2);
+                    ltZthDi1.Add(dt3);
+                    ltZthTr2.Add(dt4);
+                    ltZthDi2.Add(dt5);
+                    ltZthTr3.Add(dt6);
+                    ltZthDi3.Add(dt7);
+                    ltZthTr4.Add(dt8);
+                    ltZthDi4.Add(dt9);
+                    ltZthDi5.Add(dt10);
+                    ltZthDi6.Add(dt11);
                 }
                 for (int i = 0; i < 6; i++)
                 {
@@ -1245,7 +1243,7 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                 for (int i = 0; i < (int)(loadRadRange * 2); i++)
                 {
                     // 時間[s]（360以上なら、前の波を足す）
-                    double CalcT = lt1[i];
+                    double CalcT = ltTime[i];
                     double dt1a = i + 1 - 0.5;
                     CalcT = CalcT * (i + 1) / dt1a;
 
@@ -1255,61 +1253,61 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     // The start temperature is the case temperature plus the rise from the
                     // cycle-average loss through Rth and through the shared contact resistance. D5
                     // and D6 use their own loss only.
-                    Tt = dtCaseTemp + Tjmax1 * dtRthTrModule1 
-                                       + dtRthTrModule1C * (Tjmax1 + Tjind1);
+                    Tt = dtCaseTemp + dtPIGBTBase * dtRthTrModule1 
+                                       + dtRthTrModule1C * (dtPIGBTBase + dtPFRDBase);
 
                     // Tj温度上昇 = 内部要因 + 外部要因
                     // b)・最終要件25以降容量ベース【ダイオード用計算】内部要因を計算
                     Td = 0.0;
-                    Td = dtCaseTemp  + Tjind1 * dtRthDiModule1 
-                                           + dtRthDiModule1C * (Tjmax1 + Tjind1);
+                    Td = dtCaseTemp  + dtPFRDBase * dtRthDiModule1 
+                                           + dtRthDiModule1C * (dtPIGBTBase + dtPFRDBase);
                     
                     //Tr2の温度計算
                     Ttd = 0.0;
-                    Ttd = dtCaseTemp  + Tjmax2 * dtRthTrModule2 
-                                           + dtRthTrModule2C * (Tjmax2 + Tjind2);
+                    Ttd = dtCaseTemp  + dtPIGBTBase_2 * dtRthTrModule2 
+                                           + dtRthTrModule2C * (dtPIGBTBase_2 + dtPFRDBase_2);
 
                     //D2の温度計算
                     double Tdd;
                     Tdd = 0.0;
-                    Tdd = dtCaseTemp  + Tjind2 * dtRthDiModule2 
-                                           + dtRthDiModule2C * (Tjmax2 + Tjind2);
+                    Tdd = dtCaseTemp  + dtPFRDBase_2 * dtRthDiModule2 
+                                           + dtRthDiModule2C * (dtPIGBTBase_2 + dtPFRDBase_2);
                     
                     //Tr3の温度計算
                     double Tt2;
                     Tt2 = 0.0;
-                    Tt2 = dtCaseTemp  + Tjmax3 * dtRthTrModule3 
-                                           + dtRthTrModule3C * (Tjmax3 + Tjind3);
+                    Tt2 = dtCaseTemp  + dtPIGBTBase_3 * dtRthTrModule3 
+                                           + dtRthTrModule3C * (dtPIGBTBase_3 + dtPFRDBase_3);
 
                     //D3の温度計算
                     double Ttd2;
                     Ttd2 = 0.0;
-                    Ttd2 = dtCaseTemp  + Tjind3 * dtRthDiModule3 
-                                           + dtRthDiModule3C * (Tjmax3 + Tjind3);
+                    Ttd2 = dtCaseTemp  + dtPFRDBase_3 * dtRthDiModule3 
+                                           + dtRthDiModule3C * (dtPIGBTBase_3 + dtPFRDBase_3);
 
                     //Tr4の温度計算
                     double Tt3;
                     Tt3 = 0.0;
-                    Tt3 = dtCaseTemp  + Tjmax4 * dtRthTrModule4 
-                                           + dtRthTrModule4C * (Tjmax4 + Tjind4);
+                    Tt3 = dtCaseTemp  + dtPIGBTBase_4 * dtRthTrModule4 
+                                           + dtRthTrModule4C * (dtPIGBTBase_4 + dtPFRDBase_4);
                     
                     //D4の温度計算
                     double Ttd3;
                     Ttd3 = 0.0;
-                    Ttd3 = dtCaseTemp  + Tjind4 * dtRthDiModule4 
-                                           + dtRthDiModule4C * (Tjmax4 + Tjind4);
+                    Ttd3 = dtCaseTemp  + dtPFRDBase_4 * dtRthDiModule4 
+                                           + dtRthDiModule4C * (dtPIGBTBase_4 + dtPFRDBase_4);
                     
                     //D5の温度計算
                     double Td2;
                     Td2 = 0.0;
-                    Td2 = dtCaseTemp  + Tjrd1 * dtRthDiRmodule5 
-                                           + dtRthDiModule5C * Tjrd1;
+                    Td2 = dtCaseTemp  + dtPFRDBase_5 * dtRthDiRmodule5 
+                                           + dtRthDiModule5C * dtPFRDBase_5;
                     
                     //D6の温度計算
                     double Td3;
                     Td3 = 0.0;
-                    Td3 = dtCaseTemp  + Tjrd2 * dtRthDiRmodule6 
-                                           + dtRthDiModule6C * Tjrd2;
+                    Td3 = dtCaseTemp  + dtPFRDBase_6 * dtRthDiRmodule6 
+                                           + dtRthDiModule6C * dtPFRDBase_6;
 
                     // 損失の変化分による温度上昇の逐次加算値
                     double addTt = 0.0;
@@ -1335,16 +1333,16 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                         }
 
                         // 過渡熱抵抗
-                        double zthTt = lt12[ii];
-                        double zthTd = lt13[ii];
-                        double zthTtd = lt14[ii];
-                        double zthTdd = lt15[ii];
-                        double zthTt2 = lt16[ii];
-                        double zthTtd2 = lt17[ii];
-                        double zthTt3 = lt19[ii];
-                        double zthTtd3 = lt4a[ii];
-                        double zthTd2 = lt20[ii];
-                        double zthTd3 = lt18[ii];
+                        double zthTt = ltZthTr1[ii];
+                        double zthTd = ltZthDi1[ii];
+                        double zthTtd = ltZthTr2[ii];
+                        double zthTdd = ltZthDi2[ii];
+                        double zthTt2 = ltZthTr3[ii];
+                        double zthTtd2 = ltZthDi3[ii];
+                        double zthTt3 = ltZthTr4[ii];
+                        double zthTtd3 = ltZthDi4[ii];
+                        double zthTd2 = ltZthDi5[ii];
+                        double zthTd3 = ltZthDi6[ii];
 
                         // 損失の変化分
                         double dpTt = 0.0;
@@ -1362,29 +1360,29 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                         // is measured against the cycle-average loss instead of a previous sample.
                         if ((i - ii - 1) < 0)
                         {
-                            dpTt = lt2[i - ii] - Tjmax1;
-                            dpTd = lt3[i - ii] - Tjind1;
-                            dpTtd = lt4[i - ii] - Tjmax2;
-                            dpTdd = lt5[i - ii] - Tjind2;
-                            dpTt2 = lt6[i - ii] - Tjmax3;
-                            dpTtd2 = lt7[i - ii] - Tjind3;
-                            dpTt3 = lt8[i - ii] - Tjmax4;
-                            dpTtd3 = lt9[i - ii] - Tjind4;
-                            dpTd2 = lt10[i - ii] - Tjrd1;
-                            dpTd3 = lt11[i - ii] - Tjrd2;
+                            dpTt = ltTrPowerLoss1[i - ii] - dtPIGBTBase;
+                            dpTd = ltDiPowerLoss1[i - ii] - dtPFRDBase;
+                            dpTtd = ltTrPowerLoss2[i - ii] - dtPIGBTBase_2;
+                            dpTdd = ltDiPowerLoss2[i - ii] - dtPFRDBase_2;
+                            dpTt2 = ltTrPowerLoss3[i - ii] - dtPIGBTBase_3;
+                            dpTtd2 = ltDiPowerLoss3[i - ii] - dtPFRDBase_3;
+                            dpTt3 = ltTrPowerLoss4[i - ii] - dtPIGBTBase_4;
+                            dpTtd3 = ltDiPowerLoss4[i - ii] - dtPFRDBase_4;
+                            dpTd2 = ltDiPowerLoss5[i - ii] - dtPFRDBase_5;
+                            dpTd3 = ltDiPowerLoss6[i - ii] - dtPFRDBase_6;
                         }
                         else
                         {
-                            dpTt = lt2[i - ii] - lt2[(i - ii) - 1];
-                            dpTd = lt3[i - ii] - lt3[(i - ii) - 1];
-                            dpTtd = lt4[i - ii] - lt4[(i - ii) - 1];
-                            dpTdd = lt5[i - ii] - lt5[(i - ii) - 1];
-                            dpTt2 = lt6[i - ii] - lt6[(i - ii) - 1];
-                            dpTtd2 = lt7[i - ii] - lt7[(i - ii) - 1];
-                            dpTt3 = lt8[i - ii] - lt8[(i - ii) - 1];
-                            dpTtd3 = lt9[i - ii] - lt9[(i - ii) - 1];
-                            dpTd2 = lt10[i - ii] - lt10[(i - ii) - 1];
-                            dpTd3 = lt11[i - ii] - lt11[(i - ii) - 1];
+                            dpTt = ltTrPowerLoss1[i - ii] - ltTrPowerLoss1[(i - ii) - 1];
+                            dpTd = ltDiPowerLoss1[i - ii] - ltDiPowerLoss1[(i - ii) - 1];
+                            dpTtd = ltTrPowerLoss2[i - ii] - ltTrPowerLoss2[(i - ii) - 1];
+                            dpTdd = ltDiPowerLoss2[i - ii] - ltDiPowerLoss2[(i - ii) - 1];
+                            dpTt2 = ltTrPowerLoss3[i - ii] - ltTrPowerLoss3[(i - ii) - 1];
+                            dpTtd2 = ltDiPowerLoss3[i - ii] - ltDiPowerLoss3[(i - ii) - 1];
+                            dpTt3 = ltTrPowerLoss4[i - ii] - ltTrPowerLoss4[(i - ii) - 1];
+                            dpTtd3 = ltDiPowerLoss4[i - ii] - ltDiPowerLoss4[(i - ii) - 1];
+                            dpTd2 = ltDiPowerLoss5[i - ii] - ltDiPowerLoss5[(i - ii) - 1];
+                            dpTd3 = ltDiPowerLoss6[i - ii] - ltDiPowerLoss6[(i - ii) - 1];
                         }
 
                         addTt += dpTt * zthTt; //加算していった結果を入れておくところ
@@ -1419,35 +1417,35 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
 
                     //温度波形と損失を格納
                     modSimResult[0].lt_Tr_Temp.Add(Tt);
-                    modSimResult[0].lt_Tr_Temp_Powerloss.Add(lt2[i]);
+                    modSimResult[0].lt_Tr_Temp_Powerloss.Add(ltTrPowerLoss1[i]);
 
                     modSimResult[0].lt_Di_Temp.Add(Td);
-                    modSimResult[0].lt_Di_Temp_Powerloss.Add(lt3[i]);
+                    modSimResult[0].lt_Di_Temp_Powerloss.Add(ltDiPowerLoss1[i]);
 
                     modSimResult[1].lt_Tr_Temp.Add(Ttd);
-                    modSimResult[1].lt_Tr_Temp_Powerloss.Add(lt4[i]);
+                    modSimResult[1].lt_Tr_Temp_Powerloss.Add(ltTrPowerLoss2[i]);
 
                     modSimResult[1].lt_Di_Temp.Add(Tdd);
-                    modSimResult[1].lt_Di_Temp_Powerloss.Add(lt5[i]);
+                    modSimResult[1].lt_Di_Temp_Powerloss.Add(ltDiPowerLoss2[i]);
 
                     modSimResult[2].lt_Tr_Temp.Add(Tt2);
-                    modSimResult[2].lt_Tr_Temp_Powerloss.Add(lt6[i]);
+                    modSimResult[2].lt_Tr_Temp_Powerloss.Add(ltTrPowerLoss3[i]);
 
                     modSimResult[2].lt_Di_Temp.Add(Ttd2);
-                    modSimResult[2].lt_Di_Temp_Powerloss.Add(lt7[i]);
+                    modSimResult[2].lt_Di_Temp_Powerloss.Add(ltDiPowerLoss3[i]);
 
                     modSimResult[3].lt_Tr_Temp.Add(Tt3);
-                    modSimResult[3].lt_Tr_Temp_Powerloss.Add(lt8[i]);
+                    modSimResult[3].lt_Tr_Temp_Powerloss.Add(ltTrPowerLoss4[i]);
 
                     modSimResult[3].lt_Di_Temp.Add(Ttd3);
-                    modSimResult[3].lt_Di_Temp_Powerloss.Add(lt9[i]);
+                    modSimResult[3].lt_Di_Temp_Powerloss.Add(ltDiPowerLoss4[i]);
 
                     //ダイオードの温度上昇
                     modSimResult[4].lt_Di_Temp.Add(Td2);
-                    modSimResult[4].lt_Di_Temp_Powerloss.Add(lt10[i]);
+                    modSimResult[4].lt_Di_Temp_Powerloss.Add(ltDiPowerLoss5[i]);
 
                     modSimResult[5].lt_Di_Temp.Add(Td3);
-                    modSimResult[5].lt_Di_Temp_Powerloss.Add(lt11[i]);
+                    modSimResult[5].lt_Di_Temp_Powerloss.Add(ltDiPowerLoss6[i]);
                 }
 
                 // 事前計算データの360度以後のデータだけ、計算に使う
