@@ -230,16 +230,16 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                 List<double> ltDiPowerLoss4 = new List<double>();
                 List<double> ltDiPowerLoss5 = new List<double>();
                 List<double> ltDiPowerLoss6 = new List<double>();
-                List<double> ltTemp1 = new List<double>();
-                List<double> ltTemp2 = new List<double>();
-                List<double> ltTemp3 = new List<double>();
-                List<double> ltTemp4 = new List<double>();
-                List<double> ltTemp5 = new List<double>();
-                List<double> ltTemp6 = new List<double>();
-                List<double> ltTemp7 = new List<double>();
-                List<double> ltTemp8 = new List<double>();
-                List<double> ltTemp9 = new List<double>();
-                List<double> ltTemp10 = new List<double>();
+                List<double> ltZthTr1 = new List<double>();
+                List<double> ltZthDi1 = new List<double>();
+                List<double> ltZthTr2 = new List<double>();
+                List<double> ltZthDi2 = new List<double>();
+                List<double> ltZthTr3 = new List<double>();
+                List<double> ltZthDi3 = new List<double>();
+                List<double> ltZthTr4 = new List<double>();
+                List<double> ltZthDi4 = new List<double>();
+                List<double> ltZthDi5 = new List<double>();
+                List<double> ltZthDi6 = new List<double>();
 
                 double dtTempBaseTrTr1 = simCon.dtInputCaseTemp;
                 double dtTempBaseTrDi1 = simCon.dtInputCaseTemp;
@@ -321,10 +321,10 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     dtTime = dtTime * (i + 1) / dtBase;
 
                     // IGBTの温度
-                    double dtTr1 = 0;
-                    double dtTr2 = 0;
-                    double dtTrTr1 = 0;
-                    double dtTrTr2 = 0;
+                    double dtZthTr1 = 0;
+                    double dtZthDi1 = 0;
+                    double dtZthTr2 = 0;
+                    double dtZthDi2 = 0;
 
                     // InterpolationDegree selects the thermal impedance model. A value of 2 gives
                     // a two-term form with exponent powers of time; a value of 4 gives a four-term
@@ -332,24 +332,24 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     // device's temperature stays at its steady value.
                     if (intInterpolationDegree == 2)
                     {
-                        dtTr1 =
+                        dtZthTr1 =
                             (dtRth_1 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2) / dtRth_3))
                             + dtRth_4 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5) / dtRth_6)))
                             * dtRthTr;
-                        dtTr2 =
+                        dtZthDi1 =
                             (dtRth_1a * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2a) / dtRth_3a))
                             + dtRth_4a * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5a) / dtRth_6a)))
                             * dtRthDi;
                     }
                     else if (intInterpolationDegree == 4)
                     {
-                        dtTr1 =
+                        dtZthTr1 =
                             (dtRth_1 * (1 - Math.Exp(-1 * dtTime / dtRth_5))
                             + dtRth_2 * (1 - Math.Exp(-1 * dtTime / dtRth_6))
                             + dtRth_3 * (1 - Math.Exp(-1 * dtTime / dtRth_7))
                             + dtRth_4 * (1 - Math.Exp(-1 * dtTime / dtRth_8)))
                             * dtRthTr;
-                        dtTr2 =
+                        dtZthDi1 =
                             (dtRth_1a * (1 - Math.Exp(-1 * dtTime / dtRth_5a))
                             + dtRth_2a * (1 - Math.Exp(-1 * dtTime / dtRth_6a))
                             + dtRth_3a * (1 - Math.Exp(-1 * dtTime / dtRth_7a))
@@ -358,24 +358,24 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     }
                     if (intInterpolationDegree_2 == 2)
                     {
-                        dtTrTr1 =
+                        dtZthTr2 =
                             (dtRth_1_2 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2_2) / dtRth_3_2))
                             + dtRth_4_2 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5_2) / dtRth_6_2)))
                             * dtRthTr_2;
-                        dtTrTr2 =
+                        dtZthDi2 =
                             (dtRth_1a_2 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2a_2) / dtRth_3a_2))
                             + dtRth_4a_2 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5a_2) / dtRth_6a_2)))
                             * dtRthDi_2;
                     }
                     else if (intInterpolationDegree_2 == 4)
                     {
-                        dtTrTr1 =
+                        dtZthTr2 =
                             (dtRth_1_2 * (1 - Math.Exp(-1 * dtTime / dtRth_5_2))
                             + dtRth_2_2 * (1 - Math.Exp(-1 * dtTime / dtRth_6_2))
                             + dtRth_3_2 * (1 - Math.Exp(-1 * dtTime / dtRth_7_2))
                             + dtRth_4_2 * (1 - Math.Exp(-1 * dtTime / dtRth_8_2)))
                             * dtRthTr_2;
-                        dtTrTr2 =
+                        dtZthDi2 =
                             (dtRth_1a_2 * (1 - Math.Exp(-1 * dtTime / dtRth_5a_2))
                             + dtRth_2a_2 * (1 - Math.Exp(-1 * dtTime / dtRth_6a_2))
                             + dtRth_3a_2 * (1 - Math.Exp(-1 * dtTime / dtRth_7a_2))
@@ -383,31 +383,31 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                             * dtRthDi_2;
                     }
 
-                    double dtTr3 = 0;
-                    double dtTr4 = 0;
-                    double dtTrTr3 = 0;
-                    double dtTrTr4 = 0;
+                    double dtZthTr3 = 0;
+                    double dtZthDi3 = 0;
+                    double dtZthTr4 = 0;
+                    double dtZthDi4 = 0;
 
                     if (intInterpolationDegree_3 == 2)
                     {
-                        dtTr3 =
+                        dtZthTr3 =
                             (dtRth_1_3 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2_3) / dtRth_3_3))
                             + dtRth_4_3 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5_3) / dtRth_6_3)))
                             * dtRthTr_3;
-                        dtTr4 =
+                        dtZthDi3 =
                             (dtRth_1a_3 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2a_3) / dtRth_3a_3))
                             + dtRth_4a_3 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5a_3) / dtRth_6a_3)))
                             * dtRthDi_3;
                     }
                     else if (intInterpolationDegree_3 == 4)
                     {
-                        dtTr3 =
+                        dtZthTr3 =
                             (dtRth_1_3 * (1 - Math.Exp(-1 * dtTime / dtRth_5_3))
                             + dtRth_2_3 * (1 - Math.Exp(-1 * dtTime / dtRth_6_3))
                             + dtRth_3_3 * (1 - Math.Exp(-1 * dtTime / dtRth_7_3))
                             + dtRth_4_3 * (1 - Math.Exp(-1 * dtTime / dtRth_8_3)))
                             * dtRthTr_3;
-                        dtTr4 =
+                        dtZthDi3 =
                             (dtRth_1a_3 * (1 - Math.Exp(-1 * dtTime / dtRth_5a_3))
                             + dtRth_2a_3 * (1 - Math.Exp(-1 * dtTime / dtRth_6a_3))
                             + dtRth_3a_3 * (1 - Math.Exp(-1 * dtTime / dtRth_7a_3))
@@ -416,24 +416,24 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     }
                     if (intInterpolationDegree_4 == 2)
                     {
-                        dtTrTr3 =
+                        dtZthTr4 =
                             (dtRth_1_4 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2_4) / dtRth_3_4))
                             + dtRth_4_4 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5_4) / dtRth_6_4)))
                             * dtRthTr_4;
-                        dtTrTr4 =
+                        dtZthDi4 =
                             (dtRth_1_5 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2_5) / dtRth_3_5))
                             + dtRth_4_5 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5_5) / dtRth_6_5)))
                             * dtRthDi_4;
                     }
                     else if (intInterpolationDegree_4 == 4)
                     {
-                        dtTrTr3 =
+                        dtZthTr4 =
                             (dtRth_1_4 * (1 - Math.Exp(-1 * dtTime / dtRth_5_4))
                             + dtRth_2_4 * (1 - Math.Exp(-1 * dtTime / dtRth_6_4))
                             + dtRth_3_4 * (1 - Math.Exp(-1 * dtTime / dtRth_7_4))
                             + dtRth_4_4 * (1 - Math.Exp(-1 * dtTime / dtRth_8_4)))
                             * dtRthTr_4;
-                        dtTrTr4 =
+                        dtZthDi4 =
                             (dtRth_1_5 * (1 - Math.Exp(-1 * dtTime / dtRth_5_5))
                             + dtRth_2_5 * (1 - Math.Exp(-1 * dtTime / dtRth_6_5))
                             + dtRth_3_5 * (1 - Math.Exp(-1 * dtTime / dtRth_7_5))
@@ -441,19 +441,19 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                             * dtRthDi_4;
                     }
 
-                    double dtTr5 = 0;
-                    double dtTr6 = 0;
+                    double dtZthDi5 = 0;
+                    double dtZthDi6 = 0;
 
                     if (intInterpolationDegree_5 == 2)
                     {
-                        dtTr5 =
+                        dtZthDi5 =
                             (dtRth_1_6 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2_6) / dtRth_3_6))
                             + dtRth_4_6 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5_6) / dtRth_6_6)))
                             * dtRthDi_5;
                     }
                     else if (intInterpolationDegree_5 == 4)
                     {
-                        dtTr5 =
+                        dtZthDi5 =
                             (dtRth_1_6 * (1 - Math.Exp(-1 * dtTime / dtRth_5_6))
                             + dtRth_2_6 * (1 - Math.Exp(-1 * dtTime / dtRth_6_6))
                             + dtRth_3_6 * (1 - Math.Exp(-1 * dtTime / dtRth_7_6))
@@ -462,14 +462,14 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                     }
                     if (intInterpolationDegree_6 == 2)
                     {
-                        dtTr6 =
+                        dtZthDi6 =
                             (dtRth_1_7 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_2_7) / dtRth_3_7))
                             + dtRth_4_7 * (1 - Math.Exp(-1 * Math.Pow(dtTime, dtRth_5_7) / dtRth_6_7)))
                             * dtRthDi_6;
                     }
                     else if (intInterpolationDegree_6 == 4)
                     {
-                        dtTr6 =
+                        dtZthDi6 =
                             (dtRth_1_7 * (1 - Math.Exp(-1 * dtTime / dtRth_5_7))
                             + dtRth_2_7 * (1 - Math.Exp(-1 * dtTime / dtRth_6_7))
                             + dtRth_3_7 * (1 - Math.Exp(-1 * dtTime / dtRth_7_7))
@@ -477,16 +477,16 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                             * dtRthDi_6;
                     }
 
-                    ltTemp1.Add(dtTr1);
-                    ltTemp2.Add(dtTr2);
-                    ltTemp3.Add(dtTrTr1);
-                    ltTemp4.Add(dtTrTr2);
-                    ltTemp5.Add(dtTr3);
-                    ltTemp6.Add(dtTr4);
-                    ltTemp7.Add(dtTrTr3);
-                    ltTemp8.Add(dtTrTr4);
-                    ltTemp9.Add(dtTr5);
-                    ltTemp10.Add(dtTr6);
+                    ltZthTr1.Add(dtZthTr1);
+                    ltZthDi1.Add(dtZthDi1);
+                    ltZthTr2.Add(dtZthTr2);
+                    ltZthDi2.Add(dtZthDi2);
+                    ltZthTr3.Add(dtZthTr3);
+                    ltZthDi3.Add(dtZthDi3);
+                    ltZthTr4.Add(dtZthTr4);
+                    ltZthDi4.Add(dtZthDi4);
+                    ltZthDi5.Add(dtZthDi5);
+                    ltZthDi6.Add(dtZthDi6);
                 }
 
                 // RG可変前のRGT値を初期化
@@ -573,16 +573,16 @@ namespace Jp.Co.GalleRex.PowerLossSim.ThreeLevel.Calc
                             dtCastPowerLossStepChangeDi5 = ltDiPowerLoss5[i - j] - ltDiPowerLoss5[i - j - 1];
                             dtCastPowerLossStepChangeDi6 = ltDiPowerLoss6[i - j] - ltDiPowerLoss6[i - j - 1];
                         }
-                        dtD1 += dtCastPowerLossStepChangeTr1 * ltTemp1[j];
-                        dtD2 += dtCastPowerLossStepChangeDi1 * ltTemp2[j];
-                        dtD3 += dtCastPowerLossStepChangeTr2 * ltTemp3[j];
-                        dtD4 += dtCastPowerLossStepChangeDi2 * ltTemp4[j];
-                        dtD5 += dtCastPowerLossStepChangeTr3 * ltTemp5[j];
-                        dtD6 += dtCastPowerLossStepChangeDi3 * ltTemp6[j];
-                        dtD7 += dtCastPowerLossStepChangeTr4 * ltTemp7[j];
-                        dtD8 += dtCastPowerLossStepChangeDi4 * ltTemp8[j];
-                        dtD9 += dtCastPowerLossStepChangeDi5 * ltTemp9[j];
-                        dtD10 += dtCastPowerLossStepChangeDi6 * ltTemp10[j];
+                        dtD1 += dtCastPowerLossStepChangeTr1 * ltZthTr1[j];
+                        dtD2 += dtCastPowerLossStepChangeDi1 * ltZthDi1[j];
+                        dtD3 += dtCastPowerLossStepChangeTr2 * ltZthTr2[j];
+                        dtD4 += dtCastPowerLossStepChangeDi2 * ltZthDi2[j];
+                        dtD5 += dtCastPowerLossStepChangeTr3 * ltZthTr3[j];
+                        dtD6 += dtCastPowerLossStepChangeDi3 * ltZthDi3[j];
+                        dtD7 += dtCastPowerLossStepChangeTr4 * ltZthTr4[j];
+                        dtD8 += dtCastPowerLossStepChangeDi4 * ltZthDi4[j];
+                        dtD9 += dtCastPowerLossStepChangeDi5 * ltZthDi5[j];
+                        dtD10 += dtCastPowerLossStepChangeDi6 * ltZthDi6[j];
                     }
 
                     // 初回計算値
